@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DraggingManager : MonoBehaviour
+{
+    public bool isDragging;
+}

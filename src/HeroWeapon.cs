@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HeroWeapon
+{
+    public Sprite weapon_right, weapon_left;
+}
