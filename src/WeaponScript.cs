@@ -653,9 +653,8 @@ public class WeaponScript : MonoBehaviour
         }
         else
         {
-            // Here the blend factor is (power / 2) / max_force. At power equal to max_force it is
-            // 0.5, a yellow-green midpoint.
-            slider_fill_area.GetComponent<Image>().color = Color.Lerp(medium, high, (power / 2) / max_force);
+            // The upper half blends yellow to green, reaching green at power equal to max_force.
+            slider_fill_area.GetComponent<Image>().color = Color.Lerp(medium, high, (power - max_force / 2) / (max_force / 2));
         }
     }
 
