@@ -397,6 +397,9 @@ public class WeaponScript : MonoBehaviour
         {
             script_weapon_bigger_skill.UseSkill();
             CheckParticleEffect();
+            createWeapon.transform.localScale = new Vector2(script_weapon_bigger_skill.power_multiplier * createWeapon.transform.localScale.x, 
+                    script_weapon_bigger_skill.power_multiplier * createWeapon.transform.localScale.y);
+            script_weapon_bigger_skill.isDoneEffect();
         } 
 
         WeaponThrowed script = createWeapon.GetComponent<WeaponThrowed>();
@@ -556,6 +559,10 @@ public class WeaponScript : MonoBehaviour
         {
             script_weapon_bigger_skill.UseSkill();
             CheckParticleEffect();
+            hero_shadow.transform.GetChild(0).GetChild(1).GetChild(0).GetChild(0).GetChild(0).localScale = new Vector2(script_weapon_bigger_skill.power_multiplier * hero_shadow.transform.GetChild(0).GetChild(1).GetChild(0).GetChild(0).GetChild(0).localScale.x,
+                    script_weapon_bigger_skill.power_multiplier * hero_shadow.transform.GetChild(0).GetChild(1).GetChild(0).GetChild(0).GetChild(0).localScale.y);
+            hero_shadow.transform.GetChild(0).GetChild(2).GetChild(0).GetChild(0).GetChild(0).localScale = new Vector2(script_weapon_bigger_skill.power_multiplier * hero_shadow.transform.GetChild(0).GetChild(2).GetChild(0).GetChild(0).GetChild(0).localScale.x,
+                    script_weapon_bigger_skill.power_multiplier * hero_shadow.transform.GetChild(0).GetChild(2).GetChild(0).GetChild(0).GetChild(0).localScale.y);
             script_weapon_bigger_skill.isDoneEffect();
         }
 

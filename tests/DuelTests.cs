@@ -156,7 +156,7 @@ public class DuelTests
     [Fact]
     public void AiForcesKeepToTheDifficultysBandsAndEachSkillIsUsedOnce()
     {
-        Scene.Build("player=bulk", "difficulty=4", "seed=7");
+        Scene.Build("player=bulk", "difficulty=4", "seed=2");
         Engine.Frame();
         Scene.thor.health = 40;
         for (int i = 0; i < 60; i++)
@@ -165,6 +165,7 @@ public class DuelTests
         }
         Assert.All(Pushes(), push => Assert.InRange(push[0], 345, 429));
         Assert.Single(Object.FindObjectsOfType<WeaponThrowed>(), weapon => weapon.power_multiplier == 2);
+        Assert.Single(Object.FindObjectsOfType<WeaponThrowed>(), weapon => weapon.transform.localScale.x == 1.5f);
         Assert.Equal(70, Scene.thor.health);
         Assert.Equal(2.75f, Scene.thor.script_double_damage_skill.particle_double_damage_right.GetComponent<ParticleSystem>().startSize);
 
@@ -181,7 +182,7 @@ public class DuelTests
     [Fact]
     public void AiLeapsAsADressedShadowAfterItsDelay()
     {
-        Scene.Build("bulk=melee", "seed=4");
+        Scene.Build("bulk=melee", "seed=33");
         Do(Throw);
         Until("Bulk: isThrow");
         Engine.log.Clear();
@@ -192,6 +193,7 @@ public class DuelTests
         Assert.InRange(Pushes().Single()[0], -469, -280);
         Transform shadow = Object.FindObjectsOfType<WeaponThrowed>().Single().transform;
         Assert.Same(Scene.bulk.equipment_hero_armor[0].body, shadow.GetChild(0).GetComponent<SpriteRenderer>().sprite);
+        Assert.Equal(1.5f, shadow.GetChild(0).GetChild(2).GetChild(0).GetChild(0).GetChild(0).localScale.x);
     }
 
     [Fact]
