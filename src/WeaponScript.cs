@@ -378,7 +378,7 @@ public class WeaponScript : MonoBehaviour
         // The double-damage chance is 10 % plus 1.5 % per difficulty step, and only while the
         // skill is unused. Since power_multiplier is set on this projectile, the boost applies to
         // this very throw.
-        if (Random.Range(0, 100) < 10 + (float)tmp_diff * 1.5f && !script_double_damage_skill.is_used)
+        if (Random.Range(0, 100) < 10 + tmp_diff * 1.5f && !script_double_damage_skill.is_used)
         {
             createWeapon.GetComponent<WeaponThrowed>().power_multiplier = script_double_damage_skill.power_multiplier;
             script_double_damage_skill.UseSkill();
@@ -393,7 +393,7 @@ public class WeaponScript : MonoBehaviour
 
         // The bigger-weapon chance is 15 % plus 1.5 % per difficulty step. It is rolled
         // independently of double damage, so both can trigger on one throw.
-        if (Random.Range(0, 100) < 15 + (float)tmp_diff * 1.5f && !script_weapon_bigger_skill.is_used)
+        if (Random.Range(0, 100) < 15 + tmp_diff * 1.5f && !script_weapon_bigger_skill.is_used)
         {
             script_weapon_bigger_skill.UseSkill();
             CheckParticleEffect();
@@ -542,7 +542,7 @@ public class WeaponScript : MonoBehaviour
                 script_heal_skill.UseSkill();
         } 
 
-        if (Random.Range(0, 100) < 10 + (float)tmp_diff * 1.5f && !script_double_damage_skill.is_used)
+        if (Random.Range(0, 100) < 10 + tmp_diff * 1.5f && !script_double_damage_skill.is_used)
         {
             hero_shadow.GetComponent<WeaponThrowed>().power_multiplier = script_double_damage_skill.power_multiplier;
             script_double_damage_skill.UseSkill();
@@ -555,7 +555,7 @@ public class WeaponScript : MonoBehaviour
             hero_shadow.GetComponent<WeaponThrowed>().power_multiplier = 1;
         }
 
-        if (Random.Range(0, 100) < 15 + (float)tmp_diff * 1.5f && !script_weapon_bigger_skill.is_used)
+        if (Random.Range(0, 100) < 15 + tmp_diff * 1.5f && !script_weapon_bigger_skill.is_used)
         {
             script_weapon_bigger_skill.UseSkill();
             CheckParticleEffect();
