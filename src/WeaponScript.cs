@@ -314,52 +314,51 @@ public class WeaponScript : MonoBehaviour
         GameObject createWeapon = Instantiate(hand_weapon);
         createWeapon.GetComponent<SpriteRenderer>().sprite = senjata_lempar;
         int tmp_diff = GameMode.Instance.difficulty;
-        Vector2 tmp_ngitung;
-        tmp_ngitung = new Vector2();
-        int oke_paham_kemauan = Random.Range(0,100);
+        Vector2 force;
+        int force_roll = Random.Range(0,100);
 
         if (transform.name == "Thor") {
             // These bands are cumulative and move up with difficulty. At difficulty 0 they are
             // rolls 0–9, 10–29, 30–59, and 60–99 falls through. At difficulty 4 the third band
             // covers every roll from 0 to 99, so the fallback branch is never reached.
-            if(oke_paham_kemauan < 10 + tmp_diff * 10) {
-                tmp_ngitung = new Vector2(425 + Random.Range(-5, 5), 360 + Random.Range(-5, 5));
-            } else if (oke_paham_kemauan < 30 + tmp_diff * 10) {
-                tmp_ngitung = new Vector2(400 + Random.Range(-5, 5), 360 + Random.Range(-10, 10));
-            } else if (oke_paham_kemauan < 60 + tmp_diff * 10) {
-                tmp_ngitung = new Vector2(350 + Random.Range(-5, 5), 320 + Random.Range(-5, 5));
+            if(force_roll < 10 + tmp_diff * 10) {
+                force = new Vector2(425 + Random.Range(-5, 5), 360 + Random.Range(-5, 5));
+            } else if (force_roll < 30 + tmp_diff * 10) {
+                force = new Vector2(400 + Random.Range(-5, 5), 360 + Random.Range(-10, 10));
+            } else if (force_roll < 60 + tmp_diff * 10) {
+                force = new Vector2(350 + Random.Range(-5, 5), 320 + Random.Range(-5, 5));
             } else {
                 // The fallback picks one of two spreads of ±20 with even odds, giving a much wider
                 // scatter than the tight ±5 bands.
-                int tmp_oke_paham_kemauan = Random.Range(0,100);
-                if (tmp_oke_paham_kemauan < 50)
+                int spread_roll = Random.Range(0,100);
+                if (spread_roll < 50)
                 {
-                    tmp_ngitung = new Vector2(300 + Random.Range(-20, 20), 300 + Random.Range(-20, 20));
+                    force = new Vector2(300 + Random.Range(-20, 20), 300 + Random.Range(-20, 20));
                 }
                 else
                 { 
-                      tmp_ngitung = new Vector2(450 + Random.Range(-20, 20), 450 + Random.Range(-20, 20));
+                      force = new Vector2(450 + Random.Range(-20, 20), 450 + Random.Range(-20, 20));
                 }
             }
         } else {
             // This side uses negative x forces, so the throw goes the other way. The thresholds
             // are the same as above.
-            if(oke_paham_kemauan < 10 + tmp_diff * 10) {
-                tmp_ngitung = new Vector2(-425 + Random.Range(-5, 5), 360 + Random.Range(-5, 5));
-            } else if (oke_paham_kemauan < 30 + tmp_diff * 10){
-                tmp_ngitung = new Vector2(-350 + Random.Range(-5, 5), 350 + Random.Range(-5, 5));
-            } else if (oke_paham_kemauan < 60 + tmp_diff * 10){
-                tmp_ngitung = new Vector2(-300 + Random.Range(-10, 10), 350 + Random.Range(-5, 5));
+            if(force_roll < 10 + tmp_diff * 10) {
+                force = new Vector2(-425 + Random.Range(-5, 5), 360 + Random.Range(-5, 5));
+            } else if (force_roll < 30 + tmp_diff * 10){
+                force = new Vector2(-350 + Random.Range(-5, 5), 350 + Random.Range(-5, 5));
+            } else if (force_roll < 60 + tmp_diff * 10){
+                force = new Vector2(-300 + Random.Range(-10, 10), 350 + Random.Range(-5, 5));
             } else
             {
-                 int tmp_oke_paham_kemauan = Random.Range(0,100);
-                if (tmp_oke_paham_kemauan < 50)
+                 int spread_roll = Random.Range(0,100);
+                if (spread_roll < 50)
                 {
-                    tmp_ngitung = new Vector2(-290 + Random.Range(-20, 20), 290 + Random.Range(-20, 20));
+                    force = new Vector2(-290 + Random.Range(-20, 20), 290 + Random.Range(-20, 20));
                 }
                 else
                 { 
-                    tmp_ngitung = new Vector2(-450 + Random.Range(-20, 20), 450 + Random.Range(-20, 20));
+                    force = new Vector2(-450 + Random.Range(-20, 20), 450 + Random.Range(-20, 20));
                 }
             } 
         }
@@ -413,7 +412,7 @@ public class WeaponScript : MonoBehaviour
 
         createWeapon.transform.position = weapon_spawn_point.transform.position;
 
-        createWeapon.GetComponent<Rigidbody2D>().AddForce(tmp_ngitung);
+        createWeapon.GetComponent<Rigidbody2D>().AddForce(force);
         SoundManager.Instance.PlayThrowWeapon();
         createWeapon.GetComponent<Rigidbody2D>().gravityScale = 1;
     }
@@ -481,45 +480,44 @@ public class WeaponScript : MonoBehaviour
     public void CreatePlayerShadowAI()
     {
         int tmp_diff = GameMode.Instance.difficulty;
-        Vector2 tmp_ngitung;
-        tmp_ngitung = new Vector2();
-        int oke_paham_kemauan = Random.Range(0,100);
+        Vector2 force;
+        int force_roll = Random.Range(0,100);
 
         if (transform.name == "Thor") {
-            if(oke_paham_kemauan < 10 + tmp_diff * 10) {
-                tmp_ngitung = new Vector2(425 + Random.Range(-5, 5), 360 + Random.Range(-5, 5));
-            } else if (oke_paham_kemauan < 30 + tmp_diff * 10) {
-                tmp_ngitung = new Vector2(400 + Random.Range(-5, 5), 360 + Random.Range(-10, 10));
-            } else if (oke_paham_kemauan < 60 + tmp_diff * 10) {
-                tmp_ngitung = new Vector2(350 + Random.Range(-5, 5), 320 + Random.Range(-5, 5));
+            if(force_roll < 10 + tmp_diff * 10) {
+                force = new Vector2(425 + Random.Range(-5, 5), 360 + Random.Range(-5, 5));
+            } else if (force_roll < 30 + tmp_diff * 10) {
+                force = new Vector2(400 + Random.Range(-5, 5), 360 + Random.Range(-10, 10));
+            } else if (force_roll < 60 + tmp_diff * 10) {
+                force = new Vector2(350 + Random.Range(-5, 5), 320 + Random.Range(-5, 5));
             } else {
-                int tmp_oke_paham_kemauan = Random.Range(0,100);
-                if (tmp_oke_paham_kemauan < 50)
+                int spread_roll = Random.Range(0,100);
+                if (spread_roll < 50)
                 {
-                    tmp_ngitung = new Vector2(300 + Random.Range(-20, 20), 300 + Random.Range(-20, 20));
+                    force = new Vector2(300 + Random.Range(-20, 20), 300 + Random.Range(-20, 20));
                 }
                 else
                 { 
-                      tmp_ngitung = new Vector2(450 + Random.Range(-20, 20), 450 + Random.Range(-20, 20));
+                      force = new Vector2(450 + Random.Range(-20, 20), 450 + Random.Range(-20, 20));
                 }
             }
         } else {
-            if(oke_paham_kemauan < 10 + tmp_diff * 10) {
-                tmp_ngitung = new Vector2(-425 + Random.Range(-5, 5), 360 + Random.Range(-5, 5));
-            } else if (oke_paham_kemauan < 30 + tmp_diff * 10){
-                tmp_ngitung = new Vector2(-350 + Random.Range(-5, 5), 350 + Random.Range(-5, 5));
-            } else if (oke_paham_kemauan < 60 + tmp_diff * 10){
-                tmp_ngitung = new Vector2(-300 + Random.Range(-10, 10), 350 + Random.Range(-5, 5));
+            if(force_roll < 10 + tmp_diff * 10) {
+                force = new Vector2(-425 + Random.Range(-5, 5), 360 + Random.Range(-5, 5));
+            } else if (force_roll < 30 + tmp_diff * 10){
+                force = new Vector2(-350 + Random.Range(-5, 5), 350 + Random.Range(-5, 5));
+            } else if (force_roll < 60 + tmp_diff * 10){
+                force = new Vector2(-300 + Random.Range(-10, 10), 350 + Random.Range(-5, 5));
             } else
             {
-                 int tmp_oke_paham_kemauan = Random.Range(0,100);
-                if (tmp_oke_paham_kemauan < 50)
+                 int spread_roll = Random.Range(0,100);
+                if (spread_roll < 50)
                 {
-                    tmp_ngitung = new Vector2(-290 + Random.Range(-20, 20), 290 + Random.Range(-20, 20));
+                    force = new Vector2(-290 + Random.Range(-20, 20), 290 + Random.Range(-20, 20));
                 }
                 else
                 { 
-                    tmp_ngitung = new Vector2(-450 + Random.Range(-20, 20), 450 + Random.Range(-20, 20));
+                    force = new Vector2(-450 + Random.Range(-20, 20), 450 + Random.Range(-20, 20));
                 }
             } 
         }
@@ -566,9 +564,9 @@ public class WeaponScript : MonoBehaviour
             script_weapon_bigger_skill.isDoneEffect();
         }
 
-        // The AI passes -1 as power, so the applied force is tmp_ngitung × -1 × shoot_direction.x.
-        // The sign of the final push comes from that product, not from tmp_ngitung alone.
-        StartCoroutine(DelayAddedForce(hero_shadow, tmp_ngitung, -1, shoot_direction.x, 0.95f));
+        // The AI passes -1 as power, so the push applied is force × -1 × shoot_direction.x.
+        // The sign of the final push comes from that product, not from force alone.
+        StartCoroutine(DelayAddedForce(hero_shadow, force, -1, shoot_direction.x, 0.95f));
        
     }
 
