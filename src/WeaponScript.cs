@@ -222,16 +222,15 @@ public class WeaponScript : MonoBehaviour
                 // 4/(2+difficulty) is integer division, so the spread around human_weapon_time is
                 // ±2 s at difficulty 0, ±1 s at difficulty 1 or 2, and 0 from difficulty 3 up,
                 // where the AI always parries at the same moment.
-                float tmp = Random.Range(human_weapon_time - (4/(2+GameMode.Instance.difficulty)), human_weapon_time + (4/(2+GameMode.Instance.difficulty)));
+                float parry_delay = Random.Range(human_weapon_time - (4/(2+GameMode.Instance.difficulty)), human_weapon_time + (4/(2+GameMode.Instance.difficulty)));
                 // When no human weapon time is set, a fixed 0.5–1.5 s window is used in its place.
                 if(human_weapon_time == 0){
-                    tmp = Random.Range(0.5f, 1.5f);              
+                    parry_delay = Random.Range(0.5f, 1.5f);              
                 }
-                float tmp2 = Random.Range(0.5f, 0.68f);
-                // The parry fires tmp plus a further 0.5–0.68 s. For example, with
-                // human_weapon_time 1.2 at difficulty 1, tmp falls in 0.2–2.2, so the parry comes
+                // The parry fires parry_delay plus a further 0.5–0.68 s. For example, with
+                // human_weapon_time 1.2 at difficulty 1, parry_delay falls in 0.2–2.2, so the parry comes
                 // 0.7–2.88 s after the human's turn ends.
-                Invoke("SetParryActionTrue", tmp + tmp2);
+                Invoke("SetParryActionTrue", parry_delay + Random.Range(0.5f, 0.68f));
             }
         }
 
